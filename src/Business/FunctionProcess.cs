@@ -1,0 +1,14 @@
+using Microsoft.AspNet.SignalR.Hubs;
+using System.Web;
+
+namespace SignalRChat.Business
+{
+    public class FunctionProcess
+    {
+        public FunctionProcess()
+        {
+            
+        }
+
+    }
+}

@@ -1,0 +1,13 @@
+using System.Web;
+
+namespace SignalRChat.Model
+{
+    public class User
+    {
+        public User() { }
+    }
+    public class UserList
+    {
+        public UserList() { }
+    }
+}
