@@ -1,0 +1,1 @@
+<%@ Application Inherits="SignalRChat.Global" Language="C#" %>
