@@ -1,0 +1,83 @@
+using Microsoft.AspNet.SignalR.Client;
+using Microsoft.AspNet.SignalR.Client.Transports;
+using System;
+using System.Collections.Concurrent;
+using System.Net;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace SignalRChat.Tests
+{
+    // Runs against the site that tests/run.sh starts.
+    public class ChatTests
+    {
+        private const string Site = "http://127.0.0.1:8080/";
+
+        [Fact]
+        public void ChatPageLoadsItsScripts()
+        {
+            var web = new WebClient();
+            var scripts = Regex.Matches(web.DownloadString(Site), "<script src=\"([^\"]+)\"");
+            Assert.Equal(3, scripts.Count);
+            foreach (Match script in scripts)
+            {
+                Assert.NotEmpty(web.DownloadString(Site + script.Groups[1].Value));
+            }
+        }
+
+        [Fact]
+        public void MessageToOneConnectionReachesOnlyItAndToEveryoneReachesAll()
+        {
+            using (var ann = new Page())
+            using (var bob = new Page())
+            {
+                ann.Send("sendmessto:" + bob.Connection.ConnectionId + ":hi");
+                ann.Send("unknown:ignored");
+                ann.Send("sendmessall:end");
+                Assert.Equal("ann showmess:hi", bob.Next());
+                Assert.Equal("ann showmess:end", bob.Next());
+                Assert.Equal("ann showmess:end", ann.Next());
+            }
+        }
+
+        [Fact]
+        public void RegistrationSetsTheCookieForANewAccountOnly()
+        {
+            var account = "&AccountName=" + Guid.NewGuid();
+            Assert.StartsWith("accountName=", Register("Method=SendClientInfo&Message=first" + account));
+            Assert.Null(Register("Method=SendClientInfo&Message=second" + account));
+            Assert.Null(Register(account));
+        }
+
+        private static string Register(string query)
+        {
+            var web = new WebClient();
+            web.DownloadString(Site + "FuncHandler.ashx?" + query);
+            return web.ResponseHeaders["Set-Cookie"];
+        }
+
+        private class Page : IDisposable
+        {
+            public readonly HubConnection Connection = new HubConnection(Site);
+            private readonly IHubProxy hub;
+            private readonly BlockingCollection<string> received = new BlockingCollection<string>();
+
+            public Page()
+            {
+                hub = Connection.CreateHubProxy("ChatHub");
+                hub.On<string, string>("broadcastMessage", (name, message) => received.Add(name + " " + message));
+                Connection.Start(new LongPollingTransport()).Wait();
+            }
+
+            public void Send(string message) => hub.Invoke("Send", "ann", message).Wait();
+
+            public string Next()
+            {
+                Assert.True(received.TryTake(out var message, 10000));
+                return message;
+            }
+
+            public void Dispose() => Connection.Dispose();
+        }
+    }
+}
