@@ -1,5 +1,6 @@
-// Stand-in for the OwinHttpModule of Microsoft.Owin.Host.SystemWeb (not served here): runs the app that the
-// OwinStartup class builds for each request, and hands a request that it does not answer to ASP.NET's own handler.
+// Stand-in for Microsoft.Owin.Host.SystemWeb (not served here): OwinHttpModule runs the app that AppBuilder composes
+// from the OwinStartup class for each request, and hands a request that it does not answer to ASP.NET's own handler.
+using Owin;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -129,6 +130,56 @@ namespace Microsoft.Owin.Host.SystemWeb
                     }
                 }
             }
+        }
+    }
+
+    public class AppBuilder : IAppBuilder
+    {
+        private readonly List<Delegate> conversions;
+        private readonly List<Tuple<Type, object[]>> middleware = new List<Tuple<Type, object[]>>();
+
+        public AppBuilder() : this(new Dictionary<string, object>(), new List<Delegate>()) { }
+
+        private AppBuilder(IDictionary<string, object> properties, List<Delegate> conversions)
+        {
+            Properties = properties;
+            this.conversions = conversions;
+            Properties["builder.AddSignatureConversion"] = new Action<Delegate>(conversions.Add);
+        }
+
+        public IDictionary<string, object> Properties { get; private set; }
+
+        public IAppBuilder Use(object middleware, params object[] args)
+        {
+            this.middleware.Add(Tuple.Create((Type)middleware, args));
+            return this;
+        }
+
+        public IAppBuilder New()
+        {
+            return new AppBuilder(Properties, conversions);
+        }
+
+        public object Build(Type returnType)
+        {
+            object app = new AppFunc(env =>
+            {
+                env["owin.ResponseStatusCode"] = 404;
+                return Task.FromResult(0);
+            });
+            foreach (var entry in Enumerable.Reverse(middleware))
+            {
+                var ctor = entry.Item1.GetConstructors()[0];
+                var instance = ctor.Invoke(entry.Item2.Prepend(Convert(app, ctor.GetParameters()[0].ParameterType)).ToArray());
+                app = instance is OwinMiddleware ? instance : Delegate.CreateDelegate(typeof(AppFunc), instance, "Invoke");
+            }
+            return Convert(app, returnType);
+        }
+
+        private object Convert(object app, Type type)
+        {
+            return type.IsInstanceOfType(app) ? app : conversions.First(c =>
+                c.GetType().GetGenericArguments()[0].IsInstanceOfType(app) && c.Method.ReturnType == type).DynamicInvoke(app);
         }
     }
 }
