@@ -43,10 +43,10 @@ namespace SignalRChat.Tests
         [Fact]
         public void RegistrationSetsTheCookieForANewAccountOnly()
         {
-            var account = "&AccountName=" + Guid.NewGuid();
-            Assert.StartsWith("accountName=", Register("Method=SendClientInfo&Message=first" + account));
-            Assert.Null(Register("Method=SendClientInfo&Message=second" + account));
-            Assert.Null(Register(account));
+            var account = Guid.NewGuid().ToString();
+            Assert.StartsWith("accountName=" + account, Register("Method=SendClientInfo&Message=first&AccountName=" + account));
+            Assert.Null(Register("Method=SendClientInfo&Message=second&AccountName=" + account));
+            Assert.Null(Register("AccountName=" + account));
         }
 
         private static string Register(string query)
