@@ -27,12 +27,12 @@ namespace SignalRChat
     {
         public void Send(string name, string message)
         {
-            string[] strMess = message.Split(":".ToCharArray());
+            string[] strMess = message.Split(":".ToCharArray(), 3);
 
             switch (strMess[0])
             {
                 case "sendmessall":
-                    Clients.All.broadcastMessage(name, "showmess:" + strMess[1]);
+                    Clients.All.broadcastMessage(name, "showmess:" + message.Substring(strMess[0].Length + 1));
                     break;
                 case "sendmessto":
                     Clients.Client(strMess[1]).broadcastMessage(name, "showmess:" + strMess[2]);

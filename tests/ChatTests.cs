@@ -31,12 +31,12 @@ namespace SignalRChat.Tests
             using (var ann = new Page())
             using (var bob = new Page())
             {
-                ann.Send("sendmessto:" + bob.Connection.ConnectionId + ":hi");
+                ann.Send("sendmessto:" + bob.Connection.ConnectionId + ":hi at 10:30");
                 ann.Send("unknown:ignored");
-                ann.Send("sendmessall:end");
-                Assert.Equal("ann showmess:hi", bob.Next());
-                Assert.Equal("ann showmess:end", bob.Next());
-                Assert.Equal("ann showmess:end", ann.Next());
+                ann.Send("sendmessall:end at 10:31");
+                Assert.Equal("ann showmess:hi at 10:30", bob.Next());
+                Assert.Equal("ann showmess:end at 10:31", bob.Next());
+                Assert.Equal("ann showmess:end at 10:31", ann.Next());
             }
         }
 
