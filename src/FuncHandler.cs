@@ -25,7 +25,7 @@ namespace SignalRChat
                 {
                     case "SendClientInfo":
                         OnlineUser currUser = new OnlineUser();
-                        currUser.ComputerName = Dns.GetHostName();
+                        currUser.ComputerName = this.request.UserHostName;
                         currUser.AccountName = RequestUtils.GetParameter(this.request, "AccountName").ToString();
                         if (FunctionUtil.IsExistUser(currUser))
                         {

@@ -47,13 +47,16 @@ namespace SignalRChat.Tests
             Assert.StartsWith("accountName=" + account, Register("Method=SendClientInfo&Message=first&AccountName=" + account));
             Assert.Null(Register("Method=SendClientInfo&Message=second&AccountName=" + account));
             Assert.Null(Register("AccountName=" + account));
+            Assert.NotNull(Register("Method=SendClientInfo&Message=other&AccountName=" + account, "127.0.0.2"));
         }
 
-        private static string Register(string query)
+        private static string Register(string query, string from = "127.0.0.1")
         {
-            var web = new WebClient();
-            web.DownloadString(Site + "FuncHandler.ashx?" + query);
-            return web.ResponseHeaders["Set-Cookie"];
+            var request = WebRequest.CreateHttp(Site + "FuncHandler.ashx?" + query);
+            request.KeepAlive = false;
+            request.ServicePoint.BindIPEndPointDelegate = (point, remote, retries) => new IPEndPoint(IPAddress.Parse(from), 0);
+            using (var response = request.GetResponse())
+                return response.Headers["Set-Cookie"];
         }
 
         private class Page : IDisposable
