@@ -8,10 +8,10 @@ namespace SignalRChat.Utils
         {
             get
             {
-                if (HttpContext.Current.Response.Cookies["accountName"] == null)
+                if (HttpContext.Current.Request.Cookies["accountName"] == null)
                     return "";
 
-                return HttpContext.Current.Response.Cookies["accountName"].Value;
+                return HttpContext.Current.Request.Cookies["accountName"].Value;
             }
             set
             {
