@@ -12,12 +12,12 @@ namespace SignalRChat
     {
         private HttpRequest request;
 
-        private HttpResponse respone;
+        private HttpResponse response;
 
         public void ProcessRequest(HttpContext context)
         {
             this.request = context.Request;
-            this.respone = context.Response;
+            this.response = context.Response;
             if (RequestUtils.GetParameter(this.request, "Method") != null)
             {
                 string method;
