@@ -20,24 +20,23 @@ namespace SignalRChat
             this.response = context.Response;
             if (RequestUtils.GetParameter(this.request, "Method") != null)
             {
-                string method;
-                switch (method = RequestUtils.GetParameter(this.request, "Method").ToString())
+                switch (RequestUtils.GetParameter(this.request, "Method"))
                 {
                     case "SendClientInfo":
                         OnlineUser currUser = new OnlineUser();
                         currUser.ComputerName = this.request.UserHostName;
-                        currUser.AccountName = RequestUtils.GetParameter(this.request, "AccountName").ToString();
+                        currUser.AccountName = RequestUtils.GetParameter(this.request, "AccountName");
                         if (FunctionUtil.IsExistUser(currUser))
                         {
                             IEnumerable<OnlineUser> source = 
                                 from re in Global.Users
                                 where re.ComputerName == currUser.ComputerName && re.AccountName == currUser.AccountName
                                 select re;
-                            OnlineUser item = source.First<OnlineUser>();
+                            OnlineUser item = source.First();
                             item.ClientIDs.Add(RequestUtils.GetParameter(this.request, "Message"));
                             return;
                         }
-                        CookieUtil.AccountName = (currUser.AccountName);
+                        CookieUtil.AccountName = currUser.AccountName;
                         currUser.ClientIDs.Add(RequestUtils.GetParameter(this.request, "Message"));
                         Global.Users.Add(currUser);
                         return;

@@ -20,17 +20,15 @@ namespace SignalRChat.Utils
 
         public static bool IsExistUser(OnlineUser user)
         {
-            List<OnlineUser> userinfoList;
-            userinfoList = Global.Users.Where(re => re.AccountName == user.AccountName && re.ComputerName == user.ComputerName).ToList();
+            List<OnlineUser> userinfoList = Global.Users.Where(re => re.AccountName == user.AccountName && re.ComputerName == user.ComputerName).ToList();
 
-            if (userinfoList.Count() > 0)
+            if (userinfoList.Count > 0)
             {
                 if (user.ClientIDs.Count == 0)
                     return true;
                 for (int i = 0; i < userinfoList.Count; i++)
                 {
-                    OnlineUser item = userinfoList[i];
-                    if (item.ClientIDs.Contains(user.ClientIDs[0]))
+                    if (userinfoList[i].ClientIDs.Contains(user.ClientIDs[0]))
                         return true;
                 }
             }

@@ -12,12 +12,12 @@ namespace SignalRChat.Utils
         public static string GetParameter(HttpRequest request, string paramName)
         {
             string paramValue = request.Params[paramName];
-            if (paramValue == null || paramValue.ToString() == "")
+            if (paramValue == null || paramValue == "")
             {
                 paramValue = "";
             }
 
-            return paramValue.ToString();
+            return paramValue;
         }
     }
 }
